@@ -22,6 +22,7 @@ namespace WorldCup
 		{
 			_startPosition = transform.position;
 			_audio = GetComponent<AudioSource>();
+			GoalTime = 10000;
 		}
 
 		public void InitializeInstance(Vector3 force)

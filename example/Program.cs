@@ -1,6 +1,4 @@
-// The start: does Unity's part for the game's scripts. It builds the scenes they sit in, plays
-// frames, delivers touches, triggers and collisions as the engine and the touch input would, and
-// prints what the scripts did.
+// The start: plays Unity's part for the game's scripts and prints what they did.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -188,9 +186,7 @@ public static class Program
         Goal(level, level.ring.gameObject);
     }
 
-    /// <summary>
-    /// The parameters by name, arrays written out, so that two sets can be compared as text.
-    /// </summary>
+    // The parameters by name, arrays written out, to compare two sets as text.
     public static string Describe(Dictionary<string, object> parameters)
     {
         return string.Join(", ", parameters.OrderBy(parameter => parameter.Key).Select(parameter => parameter.Key + "=" + (parameter.Value is float[] ? "[" + string.Join(" ", (float[])parameter.Value) + "]" : parameter.Value)));

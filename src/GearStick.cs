@@ -50,6 +50,14 @@ public class GearStick : StateControll
         OnEnable();
     }
 
+    private void OnDestroy()
+    {
+        if (ParkingGame.Gameplay.GameManager.Instance != null)
+        {
+            ParkingGame.Gameplay.GameManager.Instance.LevelLoaded -= HandleLevelLoaded;
+        }
+    }
+
     protected void OnEnable()
     {
         if(isStarted)

@@ -50,6 +50,7 @@ public class StarsBar : MonoBehaviour
 
         if (!overriden) return;
              
+        WorldCup.CustomScoringManager.Instance.ScoreChanged -= OnScoreChanged;
         WorldCup.CustomScoringManager.Instance.ScoreChanged += OnScoreChanged;
         // The first score text is set 0.1 s after this call. Invoke goes by name, so renaming
         // SetTextAtStart breaks it without a compile error.

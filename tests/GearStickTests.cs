@@ -75,5 +75,10 @@ public class GearStickTests : SceneTest
 
         level.gameManager.LoadLevel();
         Expect(1, false, 0.675f);
+
+        Tap();
+        Object.Destroy(level.gearStick.gameObject);
+        level.gameManager.LoadLevel();
+        Assert.True(PlayerInput.Instance.IsReverse);
     }
 }

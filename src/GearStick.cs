@@ -14,7 +14,7 @@ public class GearStick : StateControll
 
     public bool lockWhileCarMoving;
 
-    private float rendererSizeNultiplier = 0.925f;
+    private float rendererSizeMultiplier = 0.925f;
 
     private float inclination;
     private float basePosition;
@@ -36,10 +36,10 @@ public class GearStick : StateControll
         {
             // Travel length is 92.5% of the background minus the stick size. A background of 2.0
             // and a stick of 0.5 give 1.35. The matching basePosition with center 0 is -0.675.
-            inclination = (backgroundModel.GetComponent<Renderer>().bounds.size[(int)axis] * rendererSizeNultiplier) - stickModel.GetComponent<Renderer>().bounds.size[(int)axis];
+            inclination = (backgroundModel.GetComponent<Renderer>().bounds.size[(int)axis] * rendererSizeMultiplier) - stickModel.GetComponent<Renderer>().bounds.size[(int)axis];
 
             basePosition = backgroundModel.GetComponent<Renderer>().bounds.center[(int)axis]
-                         - ((backgroundModel.GetComponent<Renderer>().bounds.extents[(int)axis]* rendererSizeNultiplier) - stickModel.GetComponent<Renderer>().bounds.extents[(int)axis]);
+                         - ((backgroundModel.GetComponent<Renderer>().bounds.extents[(int)axis]* rendererSizeMultiplier) - stickModel.GetComponent<Renderer>().bounds.extents[(int)axis]);
         }
 
         PutStickInPosition();
@@ -82,9 +82,9 @@ public class GearStick : StateControll
     public override void HandleColliderTouchUp(ObserverTouch touch)
     {
         // Taps are ignored while a recorder exists and is not recording.
-        bool msvStarted = GameStateRecorder.Instance == null ? false : GameStateRecorder.Instance.State != GameStateRecorder.RecorderState.Recording;
+        bool isReplaying = GameStateRecorder.Instance == null ? false : GameStateRecorder.Instance.State != GameStateRecorder.RecorderState.Recording;
         
-        if(!msvStarted)
+        if(!isReplaying)
         {
             if (lockWhileCarMoving && ParkingGame.Gameplay.GameManager.Instance.Vehicle.Velocity >= maximumVelocityForShift)
             {
@@ -180,7 +180,7 @@ public class GearStick : StateControll
         {
             // Maps the state to 0..1 along the travel range. With min 0 and max 1, the stick sits
             // at either end.
-            float normalizedLever = (float)(State - minState) / (float)(maxState - minState);
+            float normalizedLever = (float)(State - minState) / (maxState - minState);
 
             Vector3 elementPosition = stickModel.transform.position;
             elementPosition[(int)axis] = basePosition + inclination * normalizedLever;

@@ -44,14 +44,14 @@ public class SetGarageVehicleName : MonoBehaviour {
         }
     }
    
-    void HandleCurrentGarageVehicleTypeChanged(VehicleType obj) {
-        string r;
-        if (aliases.TryGetValue(obj, out r)) {
-            label.Text = r;
+    void HandleCurrentGarageVehicleTypeChanged(VehicleType vehicleType) {
+        string alias;
+        if (aliases.TryGetValue(vehicleType, out alias)) {
+            label.Text = alias;
         }
         else {
             // Types missing from aliases show their enum member name.
-            label.Text = obj.ToString();
+            label.Text = vehicleType.ToString();
         }
     }
     

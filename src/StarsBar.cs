@@ -293,11 +293,11 @@ public class StarsBar : MonoBehaviour
         animation.SetAnimationTime(animHalfTime);
     }
 
-    private void HandleAnimationCycleFinished(GameObjectAnimation obj)
+    private void HandleAnimationCycleFinished(GameObjectAnimation animation)
     {
         // Removes itself so it runs only once per subscription.
-        obj.AnimationCycleFinished -= HandleAnimationCycleFinished;
-        obj.Stop();
+        animation.AnimationCycleFinished -= HandleAnimationCycleFinished;
+        animation.Stop();
     }
 
     private void LevelLoaded()

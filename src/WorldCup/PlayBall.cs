@@ -87,12 +87,10 @@ namespace WorldCup
 
 		private Vector3 GetRandomVector()
 		{
-			float axisComponent;
 			Vector3 vector = Vector3.zero;
 			for (int i = 0; i < 3; i++)
 			{
-				axisComponent = Random.Range(-1f, 1f);
-				vector[i] = axisComponent;
+				vector[i] = Random.Range(-1f, 1f);
 			}
 			return vector;
 		}
